@@ -29,7 +29,6 @@ public class ProjectTileScripts : MonoBehaviour
             }
             Vector2 dir = target.position - transform.position;
             transform.Translate(dir.normalized * Time.deltaTime * speed);
-            Destroy(gameObject);
         }
         else
         {
