@@ -76,7 +76,7 @@ namespace UnityEngine
             }
             frame++;
             Input.down = Input.mouseHeld && !mouseWasHeld;
-            List<MonoBehaviour> behaviours = Active().SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
+            List<MonoBehaviour> behaviours = Components<MonoBehaviour>();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started && Running(b)))
             {
                 behaviour.started = true;
@@ -124,9 +124,15 @@ namespace UnityEngine
             }
         }
 
+        // The components of type T on active scene objects, in scene order.
+        internal static List<T> Components<T>()
+        {
+            return Active().SelectMany(go => go.components).OfType<T>().ToList();
+        }
+
         internal static List<Collider2D> Colliders()
         {
-            return Active().SelectMany(go => go.components).OfType<Collider2D>().Where(c => c.enabled).ToList();
+            return Components<Collider2D>().Where(c => c.enabled).ToList();
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
