@@ -42,7 +42,7 @@ public class Enemy : Loader<Enemy>
     {
         if (!isDead)
         {
-            if (baff)
+            if (baff && !IsInvoking("mFreez"))
             {
                 Invoke("mFreez", 3f);
             }
@@ -145,6 +145,10 @@ public class Enemy : Loader<Enemy>
     public void DmgPoison(int poison)
     {
         health -= poison;
+        if (health <= 0 && !isDead)
+        {
+            EnemiHit(0, 0f);
+        }
     }
     public void Poisonoff()
     { bafp = false; }

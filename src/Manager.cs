@@ -105,14 +105,15 @@ public class Manager : Loader<Manager>
 
     IEnumerator Spawn()
     {
-        if (SpawnEnemies > 0 && EnemyList.Count < TotalEnemies)
+        if (SpawnEnemies > 0 && EnemisSpawn < TotalEnemies)
         {
             for (int i = 0; i < SpawnEnemies; i++)
             {
-                if (EnemyList.Count < TotalEnemies)
+                if (EnemisSpawn < TotalEnemies)
                 {
                     GameObject newEnemy = Instantiate(e[Random.Range(0, e.Length)]);
                     newEnemy.transform.position = SP.transform.position;
+                    EnemisSpawn += 1;
                 }
             }
 
@@ -212,6 +213,8 @@ public class Manager : Loader<Manager>
 
                 TotalEnemies = 5;
                 totalEscaped = 0;
+                waveNumber = 0;
+                HP = 3;
                 totalMoney = 10;
                 priceT = 1;
                 Fill = 0f;
@@ -240,6 +243,7 @@ public class Manager : Loader<Manager>
             TotalKilled = 0;
             RoundEscaped = 0;
             currentWave.text = "Волна " + (waveNumber + 1);
+            EnemisSpawn = 0;
             StartCoroutine(Spawn());
             Instance.AudioSource.PlayOneShot(SoundManager.Instance.Newgame);
             playbtn.gameObject.SetActive(false);

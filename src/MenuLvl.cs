@@ -23,6 +23,8 @@ public class MenuLvl : Loader<MenuLvl>
                 lvl3b.interactable = true;
                 break;
             case 3:
+                lvl2b.interactable = true;
+                lvl3b.interactable = true;
                 break;
             default:
                 break;

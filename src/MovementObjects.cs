@@ -80,8 +80,14 @@ public class MovementObjects : Loader<MovementObjects>
             Destroy(gameObject);
             if (GameObject.FindGameObjectWithTag("SideFull"))
             {
-                GameObject.FindGameObjectWithTag("SideFull").tag = "GearsSide";
-
+                g = GameObject.FindGameObjectsWithTag("SideFull");
+                for (int i = 0; i < g.Length; i++)
+                {
+                    if (g[i].transform.position == startpos)
+                    {
+                        g[i].tag = "GearsSide";
+                    }
+                }
             }
             if (GameObject.FindGameObjectWithTag("SpawnDell"))
             {

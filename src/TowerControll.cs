@@ -1,8 +1,8 @@
 /*
  * Drives one tower's targeting and shooting. Each FixedUpdate counts the attack timer down. When
- * the tower has no target or its target is dead, it takes one from Manager's EnemyList within
- * Radius. While it holds a target it fires whenever the timer reaches zero, and it drops the
- * target once it leaves Radius. attack clones the projectile, plays the Rock clip and starts
+ * the tower has no target or its target is dead, it takes the nearest live one from Manager's
+ * EnemyList within Radius. While it holds a target it fires whenever the timer reaches zero, and it
+ * drops the target once it leaves Radius. attack clones the projectile, plays the Rock clip and starts
  * MoveProjecttile, which each frame steers the projectile toward whichever enemy is the current
  * TargetEnemy.
  */
@@ -96,7 +96,7 @@ public class TowerControll : Loader<TowerControll>
         Loader<Manager>.Instance.AudioSource.PlayOneShot(Loader<SoundManager>.Instance.Rock);//проиграть реакцию снаряда
         if (TargetEnemy == null)//если нет ошибок
         {
-            Destroy(newProjectTile);//больше не создавать снаряд
+            Destroy(newProjectTile.gameObject);//больше не создавать снаряд
             return;
         }
         StartCoroutine(MoveProjecttile(newProjectTile));//двигать снаряд
@@ -123,9 +123,9 @@ public class TowerControll : Loader<TowerControll>
             projectile.transform.localPosition = Vector2.MoveTowards(projectile.transform.localPosition, TargetEnemy.transform.localPosition, 5f * Time.deltaTime);// Двигать снаряд в позицию координат цели
             yield return null;
         }
-        if (projectile == null || TargetEnemy == null)//если нет ошибок
+        if (projectile != null)//если нет ошибок
         {
-            Destroy(projectile);// уничтожить снаряд
+            Destroy(projectile.gameObject);// уничтожить снаряд
         }
     }
     #region public
@@ -157,7 +157,7 @@ public class TowerControll : Loader<TowerControll>
         foreach (Enemy enemy in Loader<Manager>.Instance.EnemyList)
         {
             // Inclusive test: an enemy exactly at Radius is kept here.
-            if (Vector2.Distance(transform.localPosition, enemy.transform.localPosition) <= Radius)//если расстояние меньше или равно радиусу
+            if (!enemy.IsDead && Vector2.Distance(transform.localPosition, enemy.transform.localPosition) <= Radius)//если расстояние меньше или равно радиусу
             {
                 enemiesInRange.Add(enemy);//добавить ошибки в список
             }
@@ -180,9 +180,11 @@ public class TowerControll : Loader<TowerControll>
             {
                 float distance = Vector2.Distance(transform.localPosition, enemy.transform.localPosition);//дистанция между расчетами координат
 
-                // Each qualifying enemy overwrites the previous one, so the result is the last one
-                // in EnemyList order, or null when none qualify.
-                nearestEnemy = enemy;//список ближайших целей = список врагов
+                // The closest qualifying enemy is kept, or null when none qualify.
+                if (nearestEnemy == null || distance < Vector2.Distance(transform.localPosition, nearestEnemy.transform.localPosition))
+                {
+                    nearestEnemy = enemy;//список ближайших целей = список врагов
+                }
             }
         }
         return nearestEnemy;//вернуть список ближайших целей

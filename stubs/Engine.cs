@@ -149,6 +149,11 @@ namespace UnityEngine
             invokes.Add(new Routine { owner = owner, method = method, wakeFrame = frame + Frames(time) });
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Any(call => call.owner == owner && call.method == method);
+        }
+
         internal static void LoadScene(int index)
         {
             if (index < 0 || index >= scenes.Count)

@@ -179,6 +179,11 @@ namespace UnityEngine
         {
             Engine.Invoke(this, methodName, time);
         }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.IsInvoking(this, methodName);
+        }
     }
 
     // Objects have no parents here, so local and world positions are one.

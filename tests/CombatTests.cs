@@ -63,10 +63,13 @@ public class CombatTests : Play
         Assert.Equal(0.01f, Stride(enemy), 4);
         Engine.Run(150);
         Assert.Equal(0.02f, Stride(enemy), 4);
+        enemy.EnemiHit(0, 0.5f);
+        Engine.Run(10);
+        Assert.Equal(0.01f, Stride(enemy), 4);
 
         Shoot(enemy);
         Assert.True(enemy.IsDead);
-        Assert.Equal(new[] { "newgame", "hit", "death" }, Sounds());
+        Assert.Equal(new[] { "newgame", "hit", "hit", "death" }, Sounds());
         Assert.Equal(new[] { "DidDIe" }, enemy.GetComponent<Animator>().triggers);
         Assert.Equal("11", Manager.TotalMoneyLabel.text);
         Assert.Equal(1, Manager.TotalKilled);
@@ -82,17 +85,31 @@ public class CombatTests : Play
         enemy.DmgPoison(1);
         Shoot(enemy);
         Assert.True(enemy.IsDead);
+
+        Engine.Run(50);
+        Enemy poisoned = Manager.EnemyList[1];
+        poisoned.DmgPoison(2);
+        Assert.True(poisoned.IsDead);
+        poisoned.DmgPoison(1);
+        Assert.Equal(2, Manager.TotalKilled);
     }
 
     [Fact]
-    public void ATowerOnASlotShootsTheEnemyInRadius()
+    public void ATowerOnASlotShootsTheNearestLiveEnemyInRadius()
     {
         Load(1);
-        Enemy enemy = FirstEnemy();
+        Enemy near = FirstEnemy();
+        Engine.Run(50);
+        Enemy far = Manager.EnemyList[1];
+        near.transform.position = new Vector3(-7.2f, 1.9f, 0f);
+        far.transform.position = new Vector3(-8.5f, 0f, 0f);
         Program.Drag(PlaceGear(), GameObject.FindWithTag("GearsSide").transform.position);
         Engine.Run(50);
         Assert.Equal(new[] { "newgame", "towerbuild", "rock", "hit", "rock", "death" }, Sounds());
-        Assert.True(enemy.IsDead);
+        Assert.True(near.IsDead);
+        Assert.False(far.IsDead);
+        Engine.Run(50);
+        Assert.True(far.IsDead);
     }
 
     [Fact]
@@ -106,6 +123,15 @@ public class CombatTests : Play
         enemy.transform.position = new Vector3(0f, -2f, 0f);
         Engine.Run(40);
         Assert.Equal(1, Rocks());
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Shell"));
+
+        // Dropped in the step that fires: the shot is not sent and leaves nothing behind.
+        enemy.transform.position = new Vector3(-7f, 0f, 0f);
+        Engine.Run(1);
+        enemy.transform.position = new Vector3(0f, -2f, 0f);
+        Engine.Run(1);
+        Assert.Equal(2, Rocks());
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Shell"));
     }
 
     [Fact]

@@ -55,7 +55,7 @@ public class GearTests : Play
     {
         Load(1);
         GameObject gear = PlaceGear();
-        GameObject slot = GameObject.FindWithTag("GearsSide");
+        GameObject slot = GameObject.FindGameObjectsWithTag("GearsSide")[1];
         Program.Drag(gear, slot.transform.position);
         Assert.Equal(slot.transform.position, gear.transform.position);
         Assert.Equal(new[] { "SideFull", "Gearss" }, new[] { slot.tag, gear.tag });
@@ -63,11 +63,16 @@ public class GearTests : Play
         Assert.True(gear.GetComponent<TowerControll>().enabled);
         Assert.Equal(new[] { "towerbuild" }, Sounds());
 
+        // A second gear, grabbed where it was placed, on the other slot; selling the first frees its own slot.
+        Loader<RandomSpawn>.Instance.spawn();
+        Engine.Run(1);
+        GameObject other = GameObject.FindWithTag("GearsSide");
+        Program.Drag(GameObject.FindWithTag("SpawnDell"), other.transform.position);
         Program.Drag(gear, GameObject.FindWithTag("Delete").transform.position);
         Assert.False(gear);
-        Assert.Equal("GearsSide", slot.tag);
-        Assert.Equal("12", Manager.TotalMoneyLabel.text);
-        Assert.Equal(new[] { "towerbuild", "arrow" }, Sounds());
+        Assert.Equal(new[] { "SideFull", "GearsSide" }, new[] { other.tag, slot.tag });
+        Assert.Equal("8", Manager.TotalMoneyLabel.text);
+        Assert.Equal(new[] { "towerbuild", "towerbuild", "arrow" }, Sounds());
     }
 
     [Fact]
@@ -119,9 +124,9 @@ public class GearTests : Play
         string text = "12";
         int pos = 2;
         Assert.Equal('7', validator.Validate(ref text, ref pos, '7'));
-        Assert.Equal(3, pos);
+        Assert.Equal(new object[] { "127", 3 }, new object[] { text, pos });
         Assert.Equal((char)0, validator.Validate(ref text, ref pos, 'x'));
-        Assert.Equal(3, pos);
+        Assert.Equal(new object[] { "127", 3 }, new object[] { text, pos });
     }
 
     [Fact]

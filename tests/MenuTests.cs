@@ -32,6 +32,7 @@ public class MenuTests : Play
     [InlineData(0, false, false)]
     [InlineData(1, true, false)]
     [InlineData(2, true, true)]
+    [InlineData(3, true, true)]
     public void LevelMenuUnlocksFromTheSavedLevel(int completed, bool level2, bool level3)
     {
         PlayerPrefs.SetInt("LevelComplete", completed);

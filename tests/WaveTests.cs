@@ -36,6 +36,8 @@ public class WaveTests : Play
         Assert.Equal("Волна 3", Scenes.WaveLabel.text);
         Assert.True(LevelController.instance.canv.enabled);
         Assert.Equal("12", LevelController.instance.kill.text);
+        Manager.PlayButtonPressed();
+        Assert.Equal("Волна 1", Scenes.WaveLabel.text);
     }
 
     [Fact]
@@ -51,6 +53,8 @@ public class WaveTests : Play
         Engine.Run(1);
         Assert.Equal("2", Scenes.HpLabel.text);
         Assert.Equal(1, Manager.TotalEscaped);
+        Engine.Run(250);
+        Assert.Equal(4, Manager.EnemyList.Count);
         Manager.EnemyList.ForEach(enemy => enemy.transform.position = finish);
         Engine.Run(1);
         Assert.Equal("0", Scenes.HpLabel.text);

@@ -1,7 +1,7 @@
 /*
  * Input validators for TMP input fields. Validate receives the current text and caret position by
  * reference, plus the typed character, and returns that character to accept it or (char)0 to
- * reject it. The digit validator accepts only 0 to 9 and moves the caret past the digit. The phone
+ * reject it. The digit validator accepts only 0 to 9, adds the digit and moves the caret past it. The phone
  * validator also rewrites the text itself, adding brackets, a space and a dash based on the text's
  * current length.
  */
@@ -20,7 +20,7 @@ namespace TMPro
         {
             if (ch >= '0' && ch <= '9')
             {
-                // The text is left unchanged here; only the caret moves.
+                text += ch;
                 pos += 1;
                 return ch;
             }
