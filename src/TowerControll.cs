@@ -3,7 +3,7 @@
  * the tower has no target or its target is dead, it takes the nearest live one from Manager's
  * EnemyList within Radius. While it holds a target it fires whenever the timer reaches zero, and it
  * drops the target once it leaves Radius. attack clones the projectile, plays the Rock clip and starts
- * MoveProjecttile, which each frame steers the projectile toward whichever enemy is the current
+ * MoveProjectile, which each frame steers the projectile toward whichever enemy is the current
  * TargetEnemy.
  */
 using System.Collections;
@@ -90,7 +90,7 @@ public class TowerControll : Loader<TowerControll>
     public void attack()
     {
         isAttacking = false;
-        ProjectTiles newProjectTile = Instantiate(projectTiles) as ProjectTiles;//создать снаряд
+        ProjectTiles newProjectTile = Instantiate(projectTiles);//создать снаряд
         newProjectTile.transform.localPosition = gameObject.transform.localPosition;//перевести его в позицию этого
         // The sound plays before the target check, so it also plays for a shot that is not sent.
         Loader<Manager>.Instance.AudioSource.PlayOneShot(Loader<SoundManager>.Instance.Rock);//проиграть реакцию снаряда
@@ -99,7 +99,7 @@ public class TowerControll : Loader<TowerControll>
             Destroy(newProjectTile.gameObject);//больше не создавать снаряд
             return;
         }
-        StartCoroutine(MoveProjecttile(newProjectTile));//двигать снаряд
+        StartCoroutine(MoveProjectile(newProjectTile));//двигать снаряд
 
     }
     /// <summary>
@@ -107,7 +107,7 @@ public class TowerControll : Loader<TowerControll>
     /// </summary>
     /// <param name="projectile"></param>
     /// <returns></returns>
-    private IEnumerator MoveProjecttile(ProjectTiles projectile)//движение снаряда к цели
+    private IEnumerator MoveProjectile(ProjectTiles projectile)//движение снаряда к цели
     {
 
         // GetTargetDistance measures from the tower, not the projectile, so the loop normally ends
@@ -115,8 +115,8 @@ public class TowerControll : Loader<TowerControll>
         // frame, retargeting also redirects projectiles already in flight.
         while (GetTargetDistance(TargetEnemy) > 0 && projectile != null && TargetEnemy != null)//пока координаты больше 0 
         {
-            Vector3 startPoisiton = TargetEnemy.transform.localPosition - transform.localPosition;//направление от башни к цели
-            float angle = Mathf.Atan2(startPoisiton.y, startPoisiton.x) * Mathf.Rad2Deg;//расчет угла
+            Vector3 direction = TargetEnemy.transform.localPosition - transform.localPosition;//направление от башни к цели
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;//расчет угла
             projectile.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);//вращать снаряд в сторону цели
             // Moves at 5 units per second, for example 0.1 units per frame at 50 frames per
             // second, and never overshoots the target point.
