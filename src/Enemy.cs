@@ -9,7 +9,7 @@ public class Enemy : Loader<Enemy>
     [SerializeField] private float speed = 1f;
     [SerializeField] private float defspeed;
     private int nextPoint;
-    private bool baff;
+    private bool slowed;
     [SerializeField] private GameObject[] array;
     private GameObject exit;
     [SerializeField] List<GameObject> mPoint;
@@ -42,7 +42,7 @@ public class Enemy : Loader<Enemy>
     {
         if (!isDead)
         {
-            if (baff && !IsInvoking("mFreez"))
+            if (slowed && !IsInvoking("mFreez"))
             {
                 Invoke("mFreez", 3f);
             }
@@ -88,8 +88,8 @@ public class Enemy : Loader<Enemy>
 
             else if (collision.tag == "Shell")
             {
-                ProjectTiles derivedFromBase = collision.GetComponent<ProjectTiles>();
-                EnemiHit(derivedFromBase.AttackDamage, derivedFromBase.FreezDmg);
+                ProjectTiles projectile = collision.GetComponent<ProjectTiles>();
+                EnemiHit(projectile.AttackDamage, projectile.FreezDmg);
                 Destroy(collision.gameObject);
 
             }
@@ -105,14 +105,14 @@ public class Enemy : Loader<Enemy>
         if (health - hitPoints > 0)
         {
             health -= hitPoints;
-            if (!baff)
+            if (!slowed)
             {
                 speed -= Freez;
-                baff = true;
+                slowed = true;
             }
             if (!bafp)
             {
-                baff = true;
+                slowed = true;
             }
             Loader<Manager>.Instance.AudioSource.PlayOneShot(SoundManager.Instance.Hit);
             anim.Play("Hurt");
@@ -140,7 +140,7 @@ public class Enemy : Loader<Enemy>
     public void mFreez()
     {
         speed = defspeed;
-        baff = false;
+        slowed = false;
     }
     public void DmgPoison(int poison)
     {
