@@ -18,8 +18,8 @@ public class Manager : Loader<Manager>
     private int roundEscaped;
     private int totalKilled;
     private const float spawnDelay = 1f;
-    private int EnemisSpawn;
-    private AudioSource audioSours;
+    private int enemiesSpawned;
+    private AudioSource audioSource;
     private int hp = 3;
     [SerializeField] private TextMeshProUGUI playButton;
     [SerializeField] private Button playbtn;
@@ -30,8 +30,8 @@ public class Manager : Loader<Manager>
     [SerializeField] public float Fill;
     [SerializeField]
     public Image prog;
-    private GameObject[] list;
-    private GameObject[] side;
+    private GameObject[] gears;
+    private GameObject[] slots;
     private int priceT = 1;
 
     public int totalMoney = 10;
@@ -90,7 +90,7 @@ public class Manager : Loader<Manager>
 
     void Start()
     {
-        audioSours = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         playbtn.gameObject.SetActive(false);
         showmenu();
     }
@@ -101,19 +101,19 @@ public class Manager : Loader<Manager>
         Spawn();
     }
 
-    public AudioSource AudioSource { get { return audioSours; } }
+    public AudioSource AudioSource { get { return audioSource; } }
 
     IEnumerator Spawn()
     {
-        if (SpawnEnemies > 0 && EnemisSpawn < TotalEnemies)
+        if (SpawnEnemies > 0 && enemiesSpawned < TotalEnemies)
         {
             for (int i = 0; i < SpawnEnemies; i++)
             {
-                if (EnemisSpawn < TotalEnemies)
+                if (enemiesSpawned < TotalEnemies)
                 {
                     GameObject newEnemy = Instantiate(e[Random.Range(0, e.Length)]);
                     newEnemy.transform.position = SP.transform.position;
-                    EnemisSpawn += 1;
+                    enemiesSpawned += 1;
                 }
             }
 
@@ -197,15 +197,15 @@ public class Manager : Loader<Manager>
                 break;
 
             case gameStatus.gameover:             
-                list = GameObject.FindGameObjectsWithTag("Gearss");
-                side = GameObject.FindGameObjectsWithTag("SideFull");
-                for (int i = 0; i < list.Length; i++)
+                gears = GameObject.FindGameObjectsWithTag("Gearss");
+                slots = GameObject.FindGameObjectsWithTag("SideFull");
+                for (int i = 0; i < gears.Length; i++)
                 {
-                    Destroy(list[i]);
+                    Destroy(gears[i]);
                 }
-                for (int i = 0; i < side.Length; i++)
+                for (int i = 0; i < slots.Length; i++)
                 {
-                    side[i].tag = "GearsSide";
+                    slots[i].tag = "GearsSide";
                 }
                 currentWave.text = "Волна 1";
                 break;
@@ -243,7 +243,7 @@ public class Manager : Loader<Manager>
             TotalKilled = 0;
             RoundEscaped = 0;
             currentWave.text = "Волна " + (waveNumber + 1);
-            EnemisSpawn = 0;
+            enemiesSpawned = 0;
             StartCoroutine(Spawn());
             Instance.AudioSource.PlayOneShot(SoundManager.Instance.Newgame);
             playbtn.gameObject.SetActive(false);
