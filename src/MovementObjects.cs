@@ -6,9 +6,9 @@ public class MovementObjects : Loader<MovementObjects>
     private Vector3 offset;
     Vector3 startpos;
     private RaycastHit2D hit;
-    private Vector2 mp;
+    private Vector2 mousePosition;
     private GameObject gm;
-    private GameObject[] g;
+    private GameObject[] points;
     void Start()
     {
         startpos = GetComponent<Transform>().position;
@@ -37,8 +37,8 @@ public class MovementObjects : Loader<MovementObjects>
 
     public void Update()
     {
-        mp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        hit = Physics2D.Raycast(mp, Vector2.zero);
+        mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        hit = Physics2D.Raycast(mousePosition, Vector2.zero);
     }
     private void OnMouseUp()
     {
@@ -46,12 +46,12 @@ public class MovementObjects : Loader<MovementObjects>
          {
             if (GameObject.FindGameObjectWithTag("SpawnDell"))
             {
-                g = GameObject.FindGameObjectsWithTag("SpawnDell");
-                for (int i = 0; i < g.Length; i++)
+                points = GameObject.FindGameObjectsWithTag("SpawnDell");
+                for (int i = 0; i < points.Length; i++)
                 {
-                    if (g[i].transform.position == startpos)
+                    if (points[i].transform.position == startpos)
                     {
-                        g[i].tag = "SpawnPointsGears";
+                        points[i].tag = "SpawnPointsGears";
                     }
                 }
             }
@@ -80,23 +80,23 @@ public class MovementObjects : Loader<MovementObjects>
             Destroy(gameObject);
             if (GameObject.FindGameObjectWithTag("SideFull"))
             {
-                g = GameObject.FindGameObjectsWithTag("SideFull");
-                for (int i = 0; i < g.Length; i++)
+                points = GameObject.FindGameObjectsWithTag("SideFull");
+                for (int i = 0; i < points.Length; i++)
                 {
-                    if (g[i].transform.position == startpos)
+                    if (points[i].transform.position == startpos)
                     {
-                        g[i].tag = "GearsSide";
+                        points[i].tag = "GearsSide";
                     }
                 }
             }
             if (GameObject.FindGameObjectWithTag("SpawnDell"))
             {
-                g = GameObject.FindGameObjectsWithTag("SpawnDell");
-                for (int i = 0; i < g.Length; i++)
+                points = GameObject.FindGameObjectsWithTag("SpawnDell");
+                for (int i = 0; i < points.Length; i++)
                 {
-                    if (g[i].transform.position == startpos)
+                    if (points[i].transform.position == startpos)
                     {
-                        g[i].tag = "SpawnPointsGears";
+                        points[i].tag = "SpawnPointsGears";
                     }
                 }
             }
