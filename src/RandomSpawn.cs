@@ -18,8 +18,8 @@ public class RandomSpawn : Loader<RandomSpawn>
     int towerPrice = 1;
     int i;
     GameObject obj;
-    int Number;
-    GameObject[] list;
+    int pointIndex;
+    GameObject[] points;
     float x, y;
     int diam;
 
@@ -52,20 +52,20 @@ public class RandomSpawn : Loader<RandomSpawn>
             if (Loader<Manager>.Instance.TotalMoney - Loader<Manager>.Instance.PriceTow >= 0)//если деньги минус стоимость башни больше или равно 0 
             {
                 // Only still-free points carry this tag, because each used point is retagged
-                // below. When none remain the array is empty and list[0] throws, which the catch
+                // below. When none remain the array is empty and points[0] throws, which the catch
                 // turns into a log message; an empty Gears list ends the same way.
-                list = GameObject.FindGameObjectsWithTag("SpawnPointsGears");//добавить все объекты с указанным тегом в массив
-                Number = Random.Range(0, list.Length);//выбрать случайную позицию из массива по объектам
+                points = GameObject.FindGameObjectsWithTag("SpawnPointsGears");//добавить все объекты с указанным тегом в массив
+                pointIndex = Random.Range(0, points.Length);//выбрать случайную позицию из массива по объектам
                 obj = Gears[Random.Range(0, Gears.Count)];//выбрать шестеренку из массива
 
 
                 // The point's position is copied here and read back into x and y, which become the
                 // clone's position.
-                obj.transform.position = list[Number].transform.position;//установить позицию объекта в позицию точки спавна
+                obj.transform.position = points[pointIndex].transform.position;//установить позицию объекта в позицию точки спавна
                 x = obj.transform.position.x;//их Х координта 
                 y = obj.transform.position.y;//их Y координта
                 // Marking the point as used keeps later calls from placing a second gear on it.
-                list[Number].gameObject.tag = "SpawnDell";//обозначить точку на спавн как занятую
+                points[pointIndex].gameObject.tag = "SpawnDell";//обозначить точку на спавн как занятую
 
 
                 obj = Instantiate(obj, new Vector2(x, y), Quaternion.identity);//спавн шестеренки
