@@ -4,7 +4,7 @@ using TMPro;
 
 public class Buy : Loader<Buy>
 {
-    private int lvlcomp;
+    private int bought;
     public GameObject one, one1;
     public GameObject two, two2;
     public GameObject three, three3;
@@ -27,7 +27,7 @@ public class Buy : Loader<Buy>
     private void Start()
     {
         diam = PlayerPrefs.GetInt("Diam");
-        lvlcomp = PlayerPrefs.GetInt("BUY");
+        bought = PlayerPrefs.GetInt("BUY");
 
         one.SetActive(false);
         one1.GetComponent<Animator>().enabled = false;
@@ -40,7 +40,7 @@ public class Buy : Loader<Buy>
         buy1.gameObject.SetActive(true);
         buy2.gameObject.SetActive(false);
         buy3.gameObject.SetActive(false);
-        switch (lvlcomp)
+        switch (bought)
         {
             case 1:
                 Instance.buy1.gameObject.SetActive(false);
