@@ -5,7 +5,7 @@ public class ProjectTileScripts : MonoBehaviour
 {
     private float speed = 7f;
     private Transform target;
-    private GameObject[] Shell;
+    private GameObject[] shells;
 
     // Update is called once per frame
     void Update()
@@ -33,10 +33,10 @@ public class ProjectTileScripts : MonoBehaviour
         else
         {
             Destroy(gameObject);
-            Shell = GameObject.FindGameObjectsWithTag("Shell");
-            for (int i = 0; i < Shell.Length; i++)
+            shells = GameObject.FindGameObjectsWithTag("Shell");
+            for (int i = 0; i < shells.Length; i++)
             {
-                Destroy(Shell[i]);
+                Destroy(shells[i]);
             }
         }
     }
